@@ -15,12 +15,9 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using System.Windows.Input;
 
-using SuperTimer2.Resources;
 
-using System.Windows.Resources;
 using System.IO;
 using System.Windows.Threading;
-using Microsoft.Phone.Controls.Primitives;
 using System.Windows.Navigation;
 using System.Diagnostics;
 using Microsoft.Advertising;
@@ -462,7 +459,12 @@ namespace SuperTimer2
 
         private void MainPage_LayoutUpdated(object sender, EventArgs e)
         {
-            
+            // The timer rows fade in once, at the page's first layout.
+            if (MainPage.Variables.animeted == false)
+            {
+                MainPage.Variables.animeted = true;
+                animateIn.Storyboard.Begin();
+            }
         }
         private void client_DownloadStringCompleted(object sender, DownloadStringCompletedEventArgs e)
         {
