@@ -1236,7 +1236,7 @@ private void stopStopW_Click(object sender, RoutedEventArgs e)
                     string secondaryRectPart = string.Format("{0}: {1}:{2}:{3}.{4}",
                         AppResources.LastLap,
                         MainPage.Variables.hrsValueLap, MainPage.Variables.minValueLap, MainPage.Variables.secValueLap,
-                        MainPage.Variables.secondaryDsec.ToString());
+                        MainPage.Variables.secondaryDsec.ToString("000"));
 
                    
                     // Only when the stopwatch was running: the last lap and the stop time are
