@@ -4,12 +4,10 @@ namespace Tests
 {
     public class CountdownTests
     {
-        const string FirstStart = "ok; ok; ";
-
         [Fact]
         public void CountsDownPausesResumesAndStops()
         {
-            var output = Phone.Run(Phone.NewData(), FirstStart
+            var output = Phone.Run(Phone.NewData(), Phone.FirstStart
                 + "tap display1; pick 00:00:05; tap start1; wait 2.5; show; tap display1; "
                 + "tap start1; wait 1.2; show; tap start1; wait 0.5; tap stop1; show");
             var running = output.Substring(0, output.IndexOf("> tap display1", output.IndexOf("wait 2.5")));
@@ -27,7 +25,7 @@ namespace Tests
         [Fact]
         public void AlarmAtZeroVibratesAndFlashesUntilTapped()
         {
-            var output = Phone.Run(Phone.NewData(), FirstStart
+            var output = Phone.Run(Phone.NewData(), Phone.FirstStart
                 + "tap display1; pick 00:00:01; tap start1; wait 2.5; show; tap display1; show");
             Assert.Contains("vibration: 3 s", output);
             Assert.Contains("  running: T1Flash", output);
@@ -37,7 +35,7 @@ namespace Tests
         [Fact]
         public void NoAlarmAfterStopNorVibrationWhenItIsOff()
         {
-            var output = Phone.Run(Phone.NewData(), FirstStart
+            var output = Phone.Run(Phone.NewData(), Phone.FirstStart
                 + "tap display3; pick 00:00:01; tap start3; wait 0.5; tap stop3; wait 2; show; "
                 + "tap settings; tap vibrationCheckBox; tap timers; tap display2; pick 00:00:01; tap start2; wait 2.5; show");
             var stopped = output.Substring(0, output.IndexOf("> tap settings"));
@@ -50,7 +48,7 @@ namespace Tests
         public void SettingsPanelSetsTheDefaultThatItsButtonStarts()
         {
             var data = Phone.NewData();
-            var output = Phone.Run(data, FirstStart
+            var output = Phone.Run(data, Phone.FirstStart
                 + "tap mbutton1; tap customTSpicker; pick 00:00:03; tap startOnClick; tap soundChooser; pick sound 3; "
                 + "tap previewSound; tap previewStop; type customMessageBox tea; tap okSettings; wait 0.5; show");
             Assert.Equal("default1: \"START DEFAULT 00:00:03\"", Phone.Shown(output, "default1"));
@@ -66,7 +64,7 @@ namespace Tests
         [Fact]
         public void DefaultWithoutStartOnClickOnlyLoadsAndNoDefaultOnlyWarns()
         {
-            var output = Phone.Run(Phone.NewData(), FirstStart
+            var output = Phone.Run(Phone.NewData(), Phone.FirstStart
                 + "tap default2; ok; tap mbutton3; tap customTSpicker; pick 00:02:00; back; wait 0.5; tap default3; show");
             Assert.Contains("message box: WARNING\n  No default timespan is set", output);
             Assert.Equal("display2: \"00:00:00\" (accent)", Phone.Shown(output, "display2"));

@@ -4,14 +4,13 @@ namespace Tests
 {
     public class LifecycleTests
     {
-        const string FirstStart = "ok; ok; ";
         const string RunTea = "tap mbutton1; type customMessageBox tea; tap okSettings; tap display1; pick 00:01:00; tap start1; wait 0.5; ";
 
         [Fact]
         public void ClosingHandsTheTimerToAnAlarmAndTheNextStartResumesIt()
         {
             var data = Phone.NewData();
-            var output = Phone.Run(data, FirstStart + RunTea + "back");
+            var output = Phone.Run(data, Phone.FirstStart + RunTea + "back");
             Assert.Matches(@"alarm added: timer1 at \d\d:\d\d:\d\d, ""tea"", Alarms/0.wav\napp closed", output);
             Assert.DoesNotContain("alarm added: timer2", output);
 
@@ -24,7 +23,7 @@ namespace Tests
         [Fact]
         public void LeavingAndComingBackAddsAndRemovesTheAlarm()
         {
-            var output = Phone.Run(Phone.NewData(), FirstStart + RunTea
+            var output = Phone.Run(Phone.NewData(), Phone.FirstStart + RunTea
                 + "tap settings; tap soundCheckBox; tap stopwatchToggle; tap stopWatch; tap startStopW; start; show; resume; show");
             Assert.Contains("alarm added: timer1 at ", output);
             Assert.Contains("\"tea\", Alarms/mute.wav", output);

@@ -10,8 +10,6 @@ namespace Tests
 {
     public class NewsTests
     {
-        const string FirstStart = "ok; ok; ";
-
         /// <summary>The news server's stand-in on a free port, serving a folder of the test's.</summary>
         sealed class NewsServer : IDisposable
         {
@@ -47,7 +45,7 @@ namespace Tests
             using (var server = new NewsServer())
             {
                 File.WriteAllText(server.Folder + "/newsSuperTimer.txt", "timers got faster");
-                var output = Phone.Run(Phone.NewData(), FirstStart + "tap news; tap refreshNews; wait 1.5; show", null, server.Proxy);
+                var output = Phone.Run(Phone.NewData(), Phone.FirstStart + "tap news; tap refreshNews; wait 1.5; show", null, server.Proxy);
                 Assert.Equal("newsText: \"timers got faster\"", Phone.Shown(output, "newsText"));
                 Assert.Matches(@"newsStatus: ""updated on \S+ \d\d:\d\d:\d\d"" \(gray\)", Phone.Shown(output, "newsStatus"));
                 Assert.Equal("refreshNews: image refresh.png", Phone.Shown(output, "refreshNews"));
@@ -57,7 +55,7 @@ namespace Tests
         [Fact]
         public void UnreachableServerGivesTheErrorText()
         {
-            var output = Phone.Run(Phone.NewData(), FirstStart + "tap news; tap refreshNews; wait 1.5; show");
+            var output = Phone.Run(Phone.NewData(), Phone.FirstStart + "tap news; tap refreshNews; wait 1.5; show");
             Assert.Equal("newsStatus: \"error updating news, please check your connection and try again later\" (gray)", Phone.Shown(output, "newsStatus"));
             Assert.Equal("newsText: \"\"", Phone.Shown(output, "newsText"));
         }
@@ -69,7 +67,7 @@ namespace Tests
             {
                 var data = Phone.NewData();
                 File.WriteAllText(server.Folder + "/changelog.txt", "new icons\nmore");
-                Assert.Contains("message box: MESSAGE\n  new icons\n", Phone.Run(data, FirstStart + "wait 1.5; ok", null, server.Proxy));
+                Assert.Contains("message box: MESSAGE\n  new icons\n", Phone.Run(data, Phone.FirstStart + "wait 1.5; ok", null, server.Proxy));
                 Assert.DoesNotContain("MESSAGE", Phone.Run(data, "wait 1.5", null, server.Proxy));
                 File.WriteAllText(server.Folder + "/changelog.txt", "faster timers");
                 Assert.Contains("message box: MESSAGE\n  faster timers\n", Phone.Run(data, "wait 1.5; ok; tap settings; tap disableMessages", null, server.Proxy));

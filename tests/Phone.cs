@@ -7,6 +7,9 @@ namespace Tests
     /// <summary>Runs the app once on the phone stand-in with the given touch-screen lines.</summary>
     static class Phone
     {
+        /// <summary>Answers the first start's two prompts: run under the lock screen, and the warning.</summary>
+        public const string FirstStart = "ok; ok; ";
+
         public static string NewData()
         {
             return Directory.CreateTempSubdirectory("phone-data-").FullName;

@@ -4,13 +4,11 @@ namespace Tests
 {
     public class SettingsTests
     {
-        const string FirstStart = "ok; ok; ";
-
         [Fact]
         public void SettingsTakeEffectAndAreKept()
         {
             var data = Phone.NewData();
-            var output = Phone.Run(data, FirstStart
+            var output = Phone.Run(data, Phone.FirstStart
                 + "tap settings; tap numbersColor; tap disableLockscreenCheckBox; tap stopwatchAtLaunch; tap disableMessages; tap timers; show");
             Assert.Contains("phone: lock screen disabled", output);
             Assert.Equal("display1: \"00:00:00\" (white)", Phone.Shown(output, "display1"));
@@ -41,7 +39,7 @@ namespace Tests
         [Fact]
         public void AboutButtonsFaqAndBuy()
         {
-            var output = Phone.Run(Phone.NewData(), FirstStart
+            var output = Phone.Run(Phone.NewData(), Phone.FirstStart
                 + "tap buyST; tap about; tap contactMe; tap rateThisApp; tap twitterButton; tap facebookButton; tap translateButton; "
                 + "tap faqButton; show; back; show");
             Assert.Contains("MarketplaceDetailTask:\n  ContentIdentifier: 00000000-0000-0000-0000-000000000000\n  ContentType: Applications", output);

@@ -5,12 +5,10 @@ namespace Tests
 {
     public class StopwatchTests
     {
-        const string FirstStart = "ok; ok; ";
-
         [Fact]
         public void LapsStopClearAndSending()
         {
-            var output = Phone.Run(Phone.NewData(), FirstStart
+            var output = Phone.Run(Phone.NewData(), Phone.FirstStart
                 + "tap stopWatch; tap startStopW; wait 1; tap lapButton; wait 0.5; tap lapButton; tap stopStopW; tap lapButton; show; "
                 + "tap sendLaps; tap e-mail; tap sendLaps; tap SMS; tap clearLapButton; cancel; tap clearLapButton; ok; show");
             var laps = output.Substring(output.IndexOf("> show"));
@@ -27,7 +25,7 @@ namespace Tests
         [Fact]
         public void StartAfterStopClearsTheLapsButResumeKeepsThem()
         {
-            var output = Phone.Run(Phone.NewData(), FirstStart
+            var output = Phone.Run(Phone.NewData(), Phone.FirstStart
                 + "tap stopWatch; tap startStopW; tap lapButton; tap startStopW; tap startStopW; show; tap stopStopW; tap startStopW; show");
             var resumed = output.Substring(output.IndexOf("> show"));
             Assert.Contains("listLaps: 1 items", resumed);
@@ -37,7 +35,7 @@ namespace Tests
         [Fact]
         public void BackClosesThePanelThenTheMenuAndAsksWhileRunning()
         {
-            var output = Phone.Run(Phone.NewData(), FirstStart
+            var output = Phone.Run(Phone.NewData(), Phone.FirstStart
                 + "tap mbutton1; back; wait 0.5; show; tap stopWatch; tap lapButton; tap startStopW; tap lapButton; tap startStopW; "
                 + "tap sendLaps; back; show; tap startStopW; back; cancel; show; back; ok");
             var panelClosed = output.Substring(output.IndexOf("> show"));

@@ -4,14 +4,13 @@ namespace Tests
 {
     public class TileTests
     {
-        const string FirstStart = "ok; ok; ";
         const string Default4 = "tap mbutton1; tap customTSpicker; pick 00:00:04; tap okSettings; wait 0.5; ";
 
         [Fact]
         public void PinsWithTheChosenIconAndUnpins()
         {
             var data = Phone.NewData();
-            var output = Phone.Run(data, FirstStart + Default4
+            var output = Phone.Run(data, Phone.FirstStart + Default4
                 + "tap settings; tap timer1Toggle; tap stopwatchToggle; tap icon1; show; tap icon2; show");
             Assert.Contains("tile pinned: /timer1R.xaml \"T1 00:00:04\" /Icons/0(173).png", output);
             Assert.Contains("tile pinned: /stopwatch.xaml \"Stopwatch\" /Icons/0(173).png", output);
@@ -31,7 +30,7 @@ namespace Tests
         public void TilesStartTheirTimerOrTheStopwatch()
         {
             var data = Phone.NewData();
-            Phone.Run(data, FirstStart + Default4);
+            Phone.Run(data, Phone.FirstStart + Default4);
             var output = Phone.Run(data, "wait 1.5; show; back", "/timer1R.xaml");
             Assert.Equal("display1: \"00:00:02\" (accent)", Phone.Shown(output, "display1"));
             Assert.Equal("start1: image pause.png", Phone.Shown(output, "start1"));
@@ -45,7 +44,7 @@ namespace Tests
         public void TileOfARunningTimerAsksBeforeRestarting()
         {
             var data = Phone.NewData();
-            Phone.Run(data, FirstStart + Default4 + "tap display1; pick 00:01:00; tap start1; wait 0.5; back");
+            Phone.Run(data, Phone.FirstStart + Default4 + "tap display1; pick 00:01:00; tap start1; wait 0.5; back");
             var output = Phone.Run(data, "cancel; show; back", "/timer1R.xaml");
             Assert.Contains("message box: WARNING\n  Timer 1 is already running. Restart Timer 1?", output);
             Assert.Matches("display1: \"00:00:5.\"", Phone.Shown(output, "display1"));

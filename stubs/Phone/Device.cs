@@ -260,7 +260,8 @@ namespace PhoneStandIn
 
         internal static MessageBoxResult AskMessageBox(string text, string caption, MessageBoxButton button)
         {
-            Print("message box: " + caption + Environment.NewLine + "  " + text + Environment.NewLine + (button == MessageBoxButton.OK ? "  [ok]" : "  [ok] [cancel]"));
+            var box = "message box: " + caption + Environment.NewLine + "  " + text + Environment.NewLine + (button == MessageBoxButton.OK ? "  [ok]" : "  [ok] [cancel]");
+            Print(box);
             while (true)
             {
                 string line = null;
@@ -271,7 +272,7 @@ namespace PhoneStandIn
                 if (words[0] == "ok") return MessageBoxResult.OK;
                 if (words[0] == "cancel") return MessageBoxResult.Cancel;
                 if (words[0] == "wait") Thread.Sleep(TimeSpan.FromSeconds(double.Parse(words[1], CultureInfo.InvariantCulture)));
-                else Print("the message box is open: ok or cancel");
+                else Print(words[0] == "show" ? box : "the message box is open: ok or cancel");
             }
         }
 
