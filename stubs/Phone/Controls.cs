@@ -282,9 +282,8 @@ namespace System.Windows.Navigation
 
     public class NavigationEventArgs : EventArgs
     {
-        public NavigationEventArgs(Uri uri, object content, NavigationMode mode) { Uri = uri; Content = content; NavigationMode = mode; }
+        public NavigationEventArgs(Uri uri, NavigationMode mode) { Uri = uri; NavigationMode = mode; }
         public Uri Uri { get; private set; }
-        public object Content { get; private set; }
         public NavigationMode NavigationMode { get; private set; }
     }
 
@@ -302,7 +301,6 @@ namespace System.Windows.Navigation
     {
         readonly PhoneApplicationFrame frame;
         internal NavigationService(PhoneApplicationFrame frame) { this.frame = frame; }
-        public bool CanGoBack { get { return frame.CanGoBack; } }
         public bool Navigate(Uri source) { return frame.Navigate(source); }
         public void GoBack() { frame.GoBack(); }
         public void RemoveBackEntry() { frame.RemoveBackEntry(); }

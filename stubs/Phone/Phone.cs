@@ -79,7 +79,7 @@ namespace Microsoft.Phone.Controls
         void Enter(NavigationMode mode)
         {
             var page = pages.Last().Item2;
-            var args = new NavigationEventArgs(pages.Last().Item1, page, mode);
+            var args = new NavigationEventArgs(pages.Last().Item1, mode);
             page.NavigationService = new NavigationService(this);
             Content = page;
             if (Navigated != null) Navigated(this, args);
@@ -104,7 +104,6 @@ namespace Microsoft.Phone.Controls
     public class Pivot : Selector
     {
         public Pivot() { SelectFirst(); }
-        public string Title { get; set; }
         public event EventHandler<PivotItemEventArgs> LoadedPivotItem;
 
         internal override string Describe()
@@ -166,10 +165,7 @@ namespace Microsoft.Phone.Shell
 
     public class DeactivatedEventArgs : EventArgs { }
 
-    public class ActivatedEventArgs : EventArgs
-    {
-        public bool IsApplicationInstancePreserved { get { return true; } }
-    }
+    public class ActivatedEventArgs : EventArgs { }
 
     public class PhoneApplicationService
     {
@@ -245,7 +241,7 @@ namespace Microsoft.Phone.Shell
 
         public Uri NavigationUri { get; private set; }
 
-        public static IEnumerable<ShellTile> ActiveTiles
+        static List<ShellTile> Tiles
         {
             get
             {
@@ -254,15 +250,16 @@ namespace Microsoft.Phone.Shell
                     tiles = Storage.Read("tiles.txt").Select(f => new ShellTile { NavigationUri = new Uri(f[0], UriKind.Relative), title = f[1], image = f[2] }).ToList();
                     if (tiles.Count == 0) tiles.Add(new ShellTile { NavigationUri = new Uri("/", UriKind.Relative), title = "", image = "" });
                 }
-                return tiles.ToList();
+                return tiles;
             }
         }
+
+        public static IEnumerable<ShellTile> ActiveTiles { get { return Tiles.ToList(); } }
 
         public static void Create(Uri navigationUri, ShellTileData initialData)
         {
             var tile = new ShellTile { NavigationUri = navigationUri, title = "", image = "" };
-            ActiveTiles.Count();
-            tiles.Add(tile);
+            Tiles.Add(tile);
             tile.Set(initialData, "pinned");
         }
 
@@ -355,7 +352,7 @@ namespace Microsoft.Phone.Marketplace
 
 namespace Microsoft.Phone.Tasks
 {
-    public enum MarketplaceContentType { Applications, Music }
+    public enum MarketplaceContentType { Applications }
 
     /// <summary>Each task prints what it would open, field by field.</summary>
     public abstract class Task
