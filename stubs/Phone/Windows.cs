@@ -3,13 +3,9 @@
 // prints what the screen shows.
 using System.Collections;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
-using System.ComponentModel;
 using System.Linq;
-using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Interop;
-using System.Windows.Markup;
 using System.Windows.Media;
 using PhoneStandIn;
 
@@ -76,12 +72,7 @@ namespace System.Windows
 
         internal void RaiseLoaded() { if (Loaded != null) Loaded(this, new RoutedEventArgs()); }
 
-        internal bool RaiseLayoutUpdated()
-        {
-            if (LayoutUpdated == null) return false;
-            LayoutUpdated(this, EventArgs.Empty);
-            return true;
-        }
+        internal void RaiseLayoutUpdated() { if (LayoutUpdated != null) LayoutUpdated(this, EventArgs.Empty); }
     }
 
     public class ResourceDictionary : Dictionary<object, object> { }
