@@ -253,13 +253,12 @@ namespace SuperTimer2
 
             if (calculateSuspendTimer > new TimeSpan(0, 0, 0, 0))
             {
-                // The fixed offsets expect TimeSpan.ToString() text of exactly 16 characters,
-                // "hh:mm:ss.fffffff". That means under one day with a nonzero fraction; any other
-                // length makes Remove throw ArgumentOutOfRangeException. Example:
-                // "01:23:45.1234567" gives hours "01" from Remove(2,14), minutes "23" from
+                // The fixed offsets read text of exactly 16 characters, "hh:mm:ss.fffffff", which
+                // the format gives for any remainder; whole days are added back to the hours.
+                // Example: "01:23:45.1234567" gives hours "01" from Remove(2,14), minutes "23" from
                 // dropping 3 characters and keeping 2, and seconds "45" from dropping 6 characters
                 // and keeping 2.
-                String iWillFix = calculateSuspendTimer.ToString();
+                String iWillFix = calculateSuspendTimer.ToString(@"hh\:mm\:ss\.fffffff");
                 String iWillFix2 = iWillFix.Remove(0, 3);
                 String iWillFix3 = iWillFix2.Remove(2, 11);
 
@@ -267,7 +266,7 @@ namespace SuperTimer2
                 String iWillFix6 = iWillFix.Remove(0, 6);
                 String iWillFix7 = iWillFix6.Remove(2, 8);
 
-                int hrs = Int32.Parse(iWillFix5);
+                int hrs = Int32.Parse(iWillFix5) + calculateSuspendTimer.Days * 24;
                 int min = Int32.Parse(iWillFix3);
                 int sec = Int32.Parse(iWillFix7);
 
@@ -286,8 +285,8 @@ namespace SuperTimer2
 
             if (calculateSuspendTimer2 > new TimeSpan(0, 0, 0, 0))
             {
-                // Same parsing and 16-character rule as for timer 1.
-                String iWillFix = calculateSuspendTimer2.ToString();
+                // Same parsing as for timer 1.
+                String iWillFix = calculateSuspendTimer2.ToString(@"hh\:mm\:ss\.fffffff");
                 String iWillFix2 = iWillFix.Remove(0, 3);
                 String iWillFix3 = iWillFix2.Remove(2, 11);
 
@@ -295,7 +294,7 @@ namespace SuperTimer2
                 String iWillFix6 = iWillFix.Remove(0, 6);
                 String iWillFix7 = iWillFix6.Remove(2, 8);
 
-                int hrs = Int32.Parse(iWillFix5);
+                int hrs = Int32.Parse(iWillFix5) + calculateSuspendTimer2.Days * 24;
                 int min = Int32.Parse(iWillFix3);
                 int sec = Int32.Parse(iWillFix7);
 
@@ -312,8 +311,8 @@ namespace SuperTimer2
 
             if (calculateSuspendTimer3 > new TimeSpan(0, 0, 0, 0))
             {
-                // Same parsing and 16-character rule as for timer 1.
-                String iWillFix = calculateSuspendTimer3.ToString();
+                // Same parsing as for timer 1.
+                String iWillFix = calculateSuspendTimer3.ToString(@"hh\:mm\:ss\.fffffff");
                 String iWillFix2 = iWillFix.Remove(0, 3);
                 String iWillFix3 = iWillFix2.Remove(2, 11);
 
@@ -321,7 +320,7 @@ namespace SuperTimer2
                 String iWillFix6 = iWillFix.Remove(0, 6);
                 String iWillFix7 = iWillFix6.Remove(2, 8);
 
-                int hrs = Int32.Parse(iWillFix5);
+                int hrs = Int32.Parse(iWillFix5) + calculateSuspendTimer3.Days * 24;
                 int min = Int32.Parse(iWillFix3);
                 int sec = Int32.Parse(iWillFix7);
 

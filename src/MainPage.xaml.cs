@@ -704,11 +704,11 @@ private void default1_Click(object sender, RoutedEventArgs e)
 
     StopTimer1();
 
-    // The in-memory customTimespan1 carries the extra second, so the seconds for the label are
-    // read from the stored csTimespan1. For example, stored 00:01:30 is held as 00:01:31, and the
+    // The in-memory customTimespan1 carries the extra second, so the label is read from the
+    // stored csTimespan1. For example, stored 00:01:30 is held as 00:01:31, and the
     // label shows 00:01:30.
-    display1.Text = CreateCustomTSString(MainPage.Variables.customTimespan1.Hours, 
-        MainPage.Variables.customTimespan1.Minutes,
+    display1.Text = CreateCustomTSString(((TimeSpan)MainPage.Variables.appSettings["csTimespan1"]).Hours, 
+        ((TimeSpan)MainPage.Variables.appSettings["csTimespan1"]).Minutes,
         ((TimeSpan)MainPage.Variables.appSettings["csTimespan1"]).Seconds);
 
     MainPage.Variables.timespan1 = MainPage.Variables.customTimespan1;
@@ -806,8 +806,8 @@ private void default2_Click(object sender, RoutedEventArgs e)
 
     StopTimer2();
 
-    display2.Text = CreateCustomTSString(MainPage.Variables.customTimespan2.Hours,
-        MainPage.Variables.customTimespan2.Minutes,
+    display2.Text = CreateCustomTSString(((TimeSpan)MainPage.Variables.appSettings["csTimespan2"]).Hours,
+        ((TimeSpan)MainPage.Variables.appSettings["csTimespan2"]).Minutes,
         ((TimeSpan)MainPage.Variables.appSettings["csTimespan2"]).Seconds);
 
     MainPage.Variables.timespan2 = MainPage.Variables.customTimespan2;
@@ -909,8 +909,8 @@ private void default3_Click(object sender, RoutedEventArgs e)
     StopTimer3();
 
 
-    display3.Text = CreateCustomTSString(MainPage.Variables.customTimespan3.Hours,
-        MainPage.Variables.customTimespan3.Minutes,
+    display3.Text = CreateCustomTSString(((TimeSpan)MainPage.Variables.appSettings["csTimespan3"]).Hours,
+        ((TimeSpan)MainPage.Variables.appSettings["csTimespan3"]).Minutes,
         ((TimeSpan)MainPage.Variables.appSettings["csTimespan3"]).Seconds);
 
     MainPage.Variables.timespan3 = MainPage.Variables.customTimespan3;
@@ -1515,8 +1515,7 @@ private void vibrationCheckBox_Click(object sender, RoutedEventArgs e)
 #region custom default timespan
 
 /// <summary>
-/// Writes by selectedSettings, but the label refresh after it routes by choosenTimer. The settings
-/// buttons set both to the same timer.
+/// Writes by selectedSettings, and the label refresh after it routes by selectedSettings too.
 /// </summary>
 private void startOnClick_Click(object sender, RoutedEventArgs e)
 {
@@ -2401,10 +2400,10 @@ private void setCustomTimespanButtonContent()
 {
     string actualTSCustom = "";
 
-    if (MainPage.Variables.choosenTimer == 1)
+    if (MainPage.Variables.selectedSettings == 1)
     {
-        actualTSCustom = CreateCustomTSString(MainPage.Variables.customTimespan1.Hours,
-        MainPage.Variables.customTimespan1.Minutes,
+        actualTSCustom = CreateCustomTSString(((TimeSpan)MainPage.Variables.appSettings["csTimespan1"]).Hours,
+        ((TimeSpan)MainPage.Variables.appSettings["csTimespan1"]).Minutes,
         ((TimeSpan)MainPage.Variables.appSettings["csTimespan1"]).Seconds);
 
         MainPage.Variables.appSettings["defaultTextButton1"] = actualTSCustom;
@@ -2432,10 +2431,10 @@ private void setCustomTimespanButtonContent()
     }
 
     /************************************************************************************/
-    if (MainPage.Variables.choosenTimer == 2)
+    if (MainPage.Variables.selectedSettings == 2)
     {
-        actualTSCustom = CreateCustomTSString(MainPage.Variables.customTimespan2.Hours,
-        MainPage.Variables.customTimespan2.Minutes,
+        actualTSCustom = CreateCustomTSString(((TimeSpan)MainPage.Variables.appSettings["csTimespan2"]).Hours,
+        ((TimeSpan)MainPage.Variables.appSettings["csTimespan2"]).Minutes,
         ((TimeSpan)MainPage.Variables.appSettings["csTimespan2"]).Seconds);
 
 
@@ -2461,10 +2460,10 @@ private void setCustomTimespanButtonContent()
         MainPage.Variables.defaultTile2 = actualTSCustom;
     }
     /************************************************************************************/
-    if (MainPage.Variables.choosenTimer == 3)
+    if (MainPage.Variables.selectedSettings == 3)
     {
-        actualTSCustom = CreateCustomTSString(MainPage.Variables.customTimespan3.Hours,
-        MainPage.Variables.customTimespan3.Minutes,
+        actualTSCustom = CreateCustomTSString(((TimeSpan)MainPage.Variables.appSettings["csTimespan3"]).Hours,
+        ((TimeSpan)MainPage.Variables.appSettings["csTimespan3"]).Minutes,
         ((TimeSpan)MainPage.Variables.appSettings["csTimespan3"]).Seconds);
 
 
@@ -2794,8 +2793,8 @@ private void startDefaultTimer1()
 {
     MainPage.Variables.choosenTimer = 1;
 
-    // Uses the stored value directly.
-    MainPage.Variables.timespan1 = (TimeSpan)MainPage.Variables.appSettings["csTimespan1"];
+    // Uses the default with the extra second, as the default button does.
+    MainPage.Variables.timespan1 = MainPage.Variables.customTimespan1;
 
     modifyStartContentInPause(start1);
 
@@ -2813,7 +2812,7 @@ private void startDefaultTimer2()
 {
     MainPage.Variables.choosenTimer = 2;
 
-    MainPage.Variables.timespan2 = (TimeSpan)MainPage.Variables.appSettings["csTimespan2"];
+    MainPage.Variables.timespan2 = MainPage.Variables.customTimespan2;
 
     modifyStartContentInPause(start2);
 
@@ -2831,7 +2830,7 @@ private void startDefaultTimer3()
 {
     MainPage.Variables.choosenTimer = 3;
 
-    MainPage.Variables.timespan3 = (TimeSpan)MainPage.Variables.appSettings["csTimespan3"];
+    MainPage.Variables.timespan3 = MainPage.Variables.customTimespan3;
 
     modifyStartContentInPause(start3);
 

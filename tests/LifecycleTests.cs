@@ -1,3 +1,6 @@
+using System;
+using System.IO;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Tests
@@ -17,6 +20,14 @@ namespace Tests
             output = Phone.Run(data, "wait 0.5; show");
             Assert.Contains("alarm removed: timer1", output);
             Assert.Matches("display1: \"00:00:5.\"", Phone.Shown(output, "display1"));
+            Assert.Equal("start1: image pause.png", Phone.Shown(output, "start1"));
+
+            // A day or more left (the phone's clock was set back) resumes too.
+            var settings = data + "/settings.txt";
+            File.WriteAllText(settings, Regex.Replace(File.ReadAllText(settings), @"suspend1\tDateTime\t.*",
+                "suspend1\tDateTime\t" + Uri.EscapeDataString(DateTime.Now.AddDays(1).AddHours(1).ToString("o"))));
+            output = Phone.Run(data, "show");
+            Assert.DoesNotContain("exception", output);
             Assert.Equal("start1: image pause.png", Phone.Shown(output, "start1"));
         }
 

@@ -32,7 +32,7 @@ namespace Tests
             var data = Phone.NewData();
             Phone.Run(data, Phone.FirstStart + Default4);
             var output = Phone.Run(data, "wait 1.5; show; back", "/timer1R.xaml");
-            Assert.Equal("display1: \"00:00:02\" (accent)", Phone.Shown(output, "display1"));
+            Assert.Equal("display1: \"00:00:03\" (accent)", Phone.Shown(output, "display1"));
             Assert.Equal("start1: image pause.png", Phone.Shown(output, "start1"));
             Assert.EndsWith("app closed\n", output);
 
@@ -50,7 +50,7 @@ namespace Tests
             Assert.Matches("display1: \"00:00:5.\"", Phone.Shown(output, "display1"));
 
             output = Phone.Run(data, "ok; wait 0.5; show", "/timer1R.xaml");
-            Assert.Equal("display1: \"00:00:03\" (accent)", Phone.Shown(output, "display1"));
+            Assert.Equal("display1: \"00:00:04\" (accent)", Phone.Shown(output, "display1"));
         }
     }
 }
