@@ -258,17 +258,17 @@ namespace SuperTimer2
                 // Example: "01:23:45.1234567" gives hours "01" from Remove(2,14), minutes "23" from
                 // dropping 3 characters and keeping 2, and seconds "45" from dropping 6 characters
                 // and keeping 2.
-                String iWillFix = calculateSuspendTimer.ToString(@"hh\:mm\:ss\.fffffff");
-                String iWillFix2 = iWillFix.Remove(0, 3);
-                String iWillFix3 = iWillFix2.Remove(2, 11);
+                String remainingText = calculateSuspendTimer.ToString(@"hh\:mm\:ss\.fffffff");
+                String fromMinutes = remainingText.Remove(0, 3);
+                String minutesText = fromMinutes.Remove(2, 11);
 
-                String iWillFix5 = iWillFix.Remove(2, 14);
-                String iWillFix6 = iWillFix.Remove(0, 6);
-                String iWillFix7 = iWillFix6.Remove(2, 8);
+                String hoursText = remainingText.Remove(2, 14);
+                String fromSeconds = remainingText.Remove(0, 6);
+                String secondsText = fromSeconds.Remove(2, 8);
 
-                int hrs = Int32.Parse(iWillFix5) + calculateSuspendTimer.Days * 24;
-                int min = Int32.Parse(iWillFix3);
-                int sec = Int32.Parse(iWillFix7);
+                int hrs = Int32.Parse(hoursText) + calculateSuspendTimer.Days * 24;
+                int min = Int32.Parse(minutesText);
+                int sec = Int32.Parse(secondsText);
 
                 // Only whole seconds are kept, so 01:23:45.9 resumes as 1:23:45 and the countdown
                 // can end up to a second before the alarm time.
@@ -286,17 +286,17 @@ namespace SuperTimer2
             if (calculateSuspendTimer2 > new TimeSpan(0, 0, 0, 0))
             {
                 // Same parsing as for timer 1.
-                String iWillFix = calculateSuspendTimer2.ToString(@"hh\:mm\:ss\.fffffff");
-                String iWillFix2 = iWillFix.Remove(0, 3);
-                String iWillFix3 = iWillFix2.Remove(2, 11);
+                String remainingText = calculateSuspendTimer2.ToString(@"hh\:mm\:ss\.fffffff");
+                String fromMinutes = remainingText.Remove(0, 3);
+                String minutesText = fromMinutes.Remove(2, 11);
 
-                String iWillFix5 = iWillFix.Remove(2, 14);
-                String iWillFix6 = iWillFix.Remove(0, 6);
-                String iWillFix7 = iWillFix6.Remove(2, 8);
+                String hoursText = remainingText.Remove(2, 14);
+                String fromSeconds = remainingText.Remove(0, 6);
+                String secondsText = fromSeconds.Remove(2, 8);
 
-                int hrs = Int32.Parse(iWillFix5) + calculateSuspendTimer2.Days * 24;
-                int min = Int32.Parse(iWillFix3);
-                int sec = Int32.Parse(iWillFix7);
+                int hrs = Int32.Parse(hoursText) + calculateSuspendTimer2.Days * 24;
+                int min = Int32.Parse(minutesText);
+                int sec = Int32.Parse(secondsText);
 
                 MainPage.Variables.timespan2 = new System.TimeSpan(hrs, min, sec);
 
@@ -312,17 +312,17 @@ namespace SuperTimer2
             if (calculateSuspendTimer3 > new TimeSpan(0, 0, 0, 0))
             {
                 // Same parsing as for timer 1.
-                String iWillFix = calculateSuspendTimer3.ToString(@"hh\:mm\:ss\.fffffff");
-                String iWillFix2 = iWillFix.Remove(0, 3);
-                String iWillFix3 = iWillFix2.Remove(2, 11);
+                String remainingText = calculateSuspendTimer3.ToString(@"hh\:mm\:ss\.fffffff");
+                String fromMinutes = remainingText.Remove(0, 3);
+                String minutesText = fromMinutes.Remove(2, 11);
 
-                String iWillFix5 = iWillFix.Remove(2, 14);
-                String iWillFix6 = iWillFix.Remove(0, 6);
-                String iWillFix7 = iWillFix6.Remove(2, 8);
+                String hoursText = remainingText.Remove(2, 14);
+                String fromSeconds = remainingText.Remove(0, 6);
+                String secondsText = fromSeconds.Remove(2, 8);
 
-                int hrs = Int32.Parse(iWillFix5) + calculateSuspendTimer3.Days * 24;
-                int min = Int32.Parse(iWillFix3);
-                int sec = Int32.Parse(iWillFix7);
+                int hrs = Int32.Parse(hoursText) + calculateSuspendTimer3.Days * 24;
+                int min = Int32.Parse(minutesText);
+                int sec = Int32.Parse(secondsText);
 
                 MainPage.Variables.timespan3 = new System.TimeSpan(hrs, min, sec);
 
