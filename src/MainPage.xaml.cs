@@ -2581,11 +2581,8 @@ private void checkBackgroudColor()
     {
         MainPage.Variables.whiteBack = true;
 
-        Image image = new Image();
-        image.Source 
+        logoST.Source 
             = new BitmapImage(new Uri("Sidebar-Search-icon.png", UriKind.Relative));
-
-        logoST.Source = image.Source;
     }
 
 }
@@ -3556,41 +3553,41 @@ private void ApplySettingsForNumbersColor()
     {
         //change with accentColor
         Color render = (Color)Application.Current.Resources["PhoneAccentColor"];
-        Brush brest = new SolidColorBrush(render);
+        Brush numbersBrush = new SolidColorBrush(render);
 
-        display1.Foreground = brest;
-        display2.Foreground = brest;
-        display3.Foreground = brest;
+        display1.Foreground = numbersBrush;
+        display2.Foreground = numbersBrush;
+        display3.Foreground = numbersBrush;
 
-        hrsButtonStopW.Foreground = brest;
-        minButtonStopW.Foreground = brest;
-        secButtonStopW.Foreground = brest;
-        dsecButtonStopW.Foreground = brest;
+        hrsButtonStopW.Foreground = numbersBrush;
+        minButtonStopW.Foreground = numbersBrush;
+        secButtonStopW.Foreground = numbersBrush;
+        dsecButtonStopW.Foreground = numbersBrush;
 
-        secondaryStopWDisplay.Foreground = brest;
+        secondaryStopWDisplay.Foreground = numbersBrush;
 
-        column1.Foreground = brest;
-        column2.Foreground = brest;
+        column1.Foreground = numbersBrush;
+        column2.Foreground = numbersBrush;
     }
     else
     {
         //change with contrast color
         Color render = (Color)Application.Current.Resources["PhoneContrastBackgroundColor"];
-        Brush brest = new SolidColorBrush(render);
+        Brush numbersBrush = new SolidColorBrush(render);
 
-        display1.Foreground = brest;
-        display2.Foreground = brest;
-        display3.Foreground = brest;
+        display1.Foreground = numbersBrush;
+        display2.Foreground = numbersBrush;
+        display3.Foreground = numbersBrush;
 
-        hrsButtonStopW.Foreground = brest;
-        minButtonStopW.Foreground = brest;
-        secButtonStopW.Foreground = brest;
-        dsecButtonStopW.Foreground = brest;
+        hrsButtonStopW.Foreground = numbersBrush;
+        minButtonStopW.Foreground = numbersBrush;
+        secButtonStopW.Foreground = numbersBrush;
+        dsecButtonStopW.Foreground = numbersBrush;
 
-        secondaryStopWDisplay.Foreground = brest;
+        secondaryStopWDisplay.Foreground = numbersBrush;
 
-        column1.Foreground = brest;
-        column2.Foreground = brest;
+        column1.Foreground = numbersBrush;
+        column2.Foreground = numbersBrush;
     }
 
 }
